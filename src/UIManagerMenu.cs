@@ -1,0 +1,204 @@
+using System.Text.RegularExpressions;
+using LorreNix.Parameters;
+using LorreNix.SpineVR;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Menu panel. It shows AppManager values every frame, and its handlers write slider input back.
+/// </summary>
+public class UIManagerMenu : MonoBehaviour
+{
+    public SliderBlock Slider_distanceRight;
+    public SliderBlock Slider_distanceLeft;
+    public SliderBlock Slider_bowHeight;
+
+    public SliderBlock Slider_Height;
+    public SliderBlock Slider_speed;
+    public SliderBlock Slider_malusProbability;
+    public SliderBlock Slider_bonusSize;
+    public SliderBlock Slider_netSize;
+    public SliderBlock Slider_sessionDuration;
+    
+    public Toggle[] Toggle_diagonal;
+    public Toggle[] Toggle_horizontal;
+    public Toggle[] Toggle_vertical;
+    public Toggle Toggle_timer;
+    public GameObject Text_disclaimer, TimeSlider;
+    public GameObject[] TogglesUI;
+
+    public InputField Input_height;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        RefreshUI();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Refreshing every frame keeps the UI in step with changes made elsewhere, such as the
+        // K-key recalibration.
+        RefreshUI();
+    }
+
+    /// <summary>
+    /// Rafraichit la valeur des sliders dans l'UI
+    /// </summary>
+    private void RefreshUI()
+    {
+        // Sliders show centimetres and AppManager stores metres, e.g. 0.35 shows as 35.
+        Slider_distanceRight.SetSliderValue(AppManager.Instance.DistanceRight * 100);
+        Slider_distanceLeft.SetSliderValue(AppManager.Instance.DistanceLeft * 100);
+        Slider_bowHeight.SetSliderValue(AppManager.Instance.BowHeight * 100);
+        Slider_speed.SetValue(AppManager.Instance.Speed);
+        Slider_malusProbability.SetValue(AppManager.Instance.MalusProbability);
+        // Bonus size is shown as a percentage of 0.05, e.g. 0.03 shows as 60.
+        Slider_bonusSize.SetSliderValue(AppManager.Instance.BonusScalenUnit / 0.05f * 100);
+        // Net size is shown as a percentage of 12, e.g. 6 shows as 50.
+        Slider_netSize.SetSliderValue(AppManager.Instance.NetSize / 12f * 100);
+        Slider_Height.SetValue(AppManager.Instance.ActualPlayerHeight);
+        Slider_sessionDuration.SetValue(AppManager.Instance.TimeSetting);
+
+        Toggle_timer.isOn = AppManager.Instance.IsTimed;
+
+        // Each toggle array must hold at least two entries.
+        for (int i = 0; i < 2; i++) {
+            Toggle_diagonal[i].isOn = AppManager.Instance.Diagonal;
+            Toggle_horizontal[i].isOn = AppManager.Instance.Horizontal;
+            Toggle_vertical[i].isOn = AppManager.Instance.Vertical;
+        }
+        
+        //active le bon orb en fonction de la bowHeight
+        if (AppManager.Instance.BowHeight < 0)
+        {
+            TogglesUI[0].SetActive(false);
+            TogglesUI[1].SetActive(true);
+        }
+        else
+        {
+            TogglesUI[0].SetActive(true);
+            TogglesUI[1].SetActive(false);
+        }
+
+        ActivateTimerSlider();
+    }
+
+    #region Additional Settings
+    public void SetDistanceRight(float value) {
+        AppManager.Instance.DistanceRight = value / 100;
+    }
+    public void SetDistanceLeft(float value) {
+        AppManager.Instance.DistanceLeft = value / 100;
+    }
+    public void SetBowHeight(float value) {
+        AppManager.Instance.BowHeight = value / 100;
+    }
+    public void SetSpeed(float value) {
+        AppManager.Instance.Speed = value;
+    }
+    public void SetMalusProbability(float value) {
+        AppManager.Instance.MalusProbability = value;
+    }
+    public void SetShrimpSize(float value) {
+        AppManager.Instance.BonusScalenUnit = value / 100;
+    }
+    public void SetNetSize(float value) {
+        // One slider drives both values, e.g. 50 gives NetSize 6 and AccuracyMargin 0.1, so the
+        // disclaimer threshold follows net size.
+        AppManager.Instance.NetSize = (value / 100) * 12;
+        AppManager.Instance.AccuracyMargin = (value / 100) * 0.2f;
+    }
+    public void SetDiagonal(bool value) {
+        AppManager.Instance.Diagonal = value;
+    }
+    public void SetHorizontal(bool value) {
+        AppManager.Instance.Horizontal = value;
+    }
+    public void SetVertical(bool value) {
+        AppManager.Instance.Vertical = value;
+    }
+    public void SetTimer(bool value)
+    {
+        AppManager.Instance.IsTimed = value;
+    }
+
+    public void Calibrate()
+    {
+        // Clears the typed height so it does not sit next to the calibrated one.
+        Input_height.text = "";
+
+        AppManager.Instance.ActualPlayerHeight = Camera.main.transform.position.y;
+        AppManager.Instance.PlayerHeight = Camera.main.transform.position.y - AppManager.Instance.ViewOffset;
+        AppManager.Instance.UpperBodyLength = AppManager.Instance.ActualPlayerHeight * 0.4f;
+
+        // Recomputes PlayerHeight from the same camera height, giving the same result.
+        SetHeight(AppManager.Instance.ActualPlayerHeight);
+    }
+
+    public void SetHeight(float value)
+    {
+        AppManager.Instance.ActualPlayerHeight = value;
+        AppManager.Instance.PlayerHeight = AppManager.Instance.ActualPlayerHeight - AppManager.Instance.ViewOffset;
+    }
+
+    public void EnteredHeight(string input)
+    {
+        //garde que les chiffres
+        Regex rgx = new Regex("[^0-9,]?");
+        // Dots become commas before filtering, so "1.75" turns into "1,75". The parse uses the
+        // current culture.
+        input = input.Replace('.', ',');
+        input = rgx.Replace(input, "");
+        Input_height.text = input;
+
+        // Empty or unparsable input leaves the height unchanged. Only ActualPlayerHeight is set,
+        // not PlayerHeight.
+        if (float.TryParse(input, out _))
+        {
+            float result = float.Parse(input);
+            AppManager.Instance.ActualPlayerHeight = result;
+        }
+    }
+
+    public void SetDuration(float value)
+    {
+        //temps de la partie
+        AppManager.Instance.Duration = value;
+        // Duration is counted down during play. TimeSetting keeps the chosen value for the slider.
+        AppManager.Instance.TimeSetting = value;
+    }
+
+    /// <summary>
+    /// Affiche le disclaimer si accuracy des amplitudes est bas
+    /// </summary>
+    public void DisplayDisclaimer()
+    {
+        // Shown when any amplitude is positive but below AccuracyMargin, e.g. margin 0.1 with
+        // DistanceRight 0.05. Zero amplitudes never trigger it.
+        if ((AppManager.Instance.DistanceRight > 0f && AppManager.Instance.DistanceRight < AppManager.Instance.AccuracyMargin)
+            || (AppManager.Instance.DistanceLeft > 0f && AppManager.Instance.DistanceLeft < AppManager.Instance.AccuracyMargin)
+            || (AppManager.Instance.BowHeight > 0f && AppManager.Instance.BowHeight < AppManager.Instance.AccuracyMargin))
+        {
+            Text_disclaimer.SetActive(true);
+        }
+        else
+        {
+            Text_disclaimer.SetActive(false);
+        }
+    }
+
+    public void ActivateTimerSlider()
+    {
+        if (AppManager.Instance.IsTimed)
+        {
+            TimeSlider.SetActive(true);
+        }
+        else
+        {
+            TimeSlider.SetActive(false);
+        }
+    }
+    #endregion
+}
