@@ -324,3 +324,9 @@ public class Transition
         return null;
     }
 }
+
+public enum SpawnPosition { top, bottom, right, left }
+
+public enum PossiblePositions { rightAngle, bowHeight, leftAngle }
+
+public enum ChosenMove { diagonal, horizontal, vertical }
