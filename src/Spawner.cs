@@ -148,9 +148,16 @@ public class Spawner : MonoBehaviour
             if (spawnPosition != null)
             {
                 lastSpawnedMalus = false;
-                Instantiate(bonus, spawnPositionToGameObject[(SpawnPosition)spawnPosition].transform.position, Quaternion.identity);
+                Instantiate(bonus, spawnPositionToGameObject[(SpawnPosition)spawnPosition].transform.position, Quaternion.identity).transform.localScale = Vector3.one * bonusScale;
                 // Counts spawned bonuses, not caught ones.
                 AppManager.Instance.TotalBonuses++;
+            }
+            // Mine at another spawn point, in MalusProbability percent of the rounds.
+            if (UnityEngine.Random.Range(0f, 100f) < AppManager.Instance.MalusProbability)
+            {
+                MalusPosition();
+                Instantiate(malus, spawnPositionToGameObject[malusSpawnPoint].transform.position, Quaternion.identity);
+                lastSpawnedMalus = true;
             }
             lastSpawned = spawnPosition;
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.RegularExpressions;
 using LorreNix.Parameters;
 using LorreNix.SpineVR;
@@ -102,7 +103,7 @@ public class UIManagerMenu : MonoBehaviour
         AppManager.Instance.MalusProbability = value;
     }
     public void SetShrimpSize(float value) {
-        AppManager.Instance.BonusScalenUnit = value / 100;
+        AppManager.Instance.BonusScalenUnit = value / 100 * 0.05f;
     }
     public void SetNetSize(float value) {
         // One slider drives both values, e.g. 50 gives NetSize 6 and AccuracyMargin 0.1, so the
@@ -147,17 +148,16 @@ public class UIManagerMenu : MonoBehaviour
     {
         //garde que les chiffres
         Regex rgx = new Regex("[^0-9,]?");
-        // Dots become commas before filtering, so "1.75" turns into "1,75". The parse uses the
-        // current culture.
+        // Dots become commas before filtering, so "1.75" turns into "1,75". The parse reads ',' as
+        // the decimal separator, whatever the machine's culture.
         input = input.Replace('.', ',');
         input = rgx.Replace(input, "");
         Input_height.text = input;
 
         // Empty or unparsable input leaves the height unchanged. Only ActualPlayerHeight is set,
         // not PlayerHeight.
-        if (float.TryParse(input, out _))
+        if (float.TryParse(input, NumberStyles.Float, new NumberFormatInfo { NumberDecimalSeparator = "," }, out float result))
         {
-            float result = float.Parse(input);
             AppManager.Instance.ActualPlayerHeight = result;
         }
     }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.RegularExpressions;
 using LorreNix.Parameters;
 using LorreNix.SpineVR;
@@ -129,7 +130,7 @@ public class UIManagerScene : MonoBehaviour
     }
     public void SetShrimpSize(float value)
     {
-        AppManager.Instance.BonusScalenUnit = value / 100;
+        AppManager.Instance.BonusScalenUnit = value / 100 * 0.05f;
     }
     public void SetNetSize(float value)
     {
@@ -189,15 +190,14 @@ public class UIManagerScene : MonoBehaviour
     {
         //garde que les chiffres
         Regex rgx = new Regex("[^0-9,]?");
-        // Dots become commas before filtering, and the parse uses the current culture. Bad input
-        // leaves the height unchanged.
+        // Dots become commas before filtering, and the parse reads ',' as the decimal separator.
+        // Bad input leaves the height unchanged.
         input = input.Replace('.', ',');
         input = rgx.Replace(input, "");
         Input_height.text = input;
 
-        if(float.TryParse(input, out _))
+        if(float.TryParse(input, NumberStyles.Float, new NumberFormatInfo { NumberDecimalSeparator = "," }, out float result))
         {
-            float result = float.Parse(input);
             AppManager.Instance.ActualPlayerHeight = result;
         }
     }
