@@ -154,11 +154,11 @@ public class UIManagerMenu : MonoBehaviour
         input = rgx.Replace(input, "");
         Input_height.text = input;
 
-        // Empty or unparsable input leaves the height unchanged. Only ActualPlayerHeight is set,
-        // not PlayerHeight.
+        // Empty or unparsable input leaves the height unchanged. SetHeight also recomputes
+        // PlayerHeight.
         if (float.TryParse(input, NumberStyles.Float, new NumberFormatInfo { NumberDecimalSeparator = "," }, out float result))
         {
-            AppManager.Instance.ActualPlayerHeight = result;
+            SetHeight(result);
         }
     }
 

@@ -198,7 +198,7 @@ public class UIManagerScene : MonoBehaviour
 
         if(float.TryParse(input, NumberStyles.Float, new NumberFormatInfo { NumberDecimalSeparator = "," }, out float result))
         {
-            AppManager.Instance.ActualPlayerHeight = result;
+            SetHeight(result);
         }
     }
 

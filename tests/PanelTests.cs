@@ -79,6 +79,7 @@ public class PanelTests
         Play.Slide(panel.Slider_netSize, 50f);
         panel.SetVertical(false);
         panel.EnteredHeight("1.65");
+        Assert.Equal(1.615f, app.PlayerHeight, 3);
         SceneRunner.Step();
         Assert.Equal(new[] { 0.03f, -0.2f, 6f, 0.1f, 1.65f, 1.615f }, new[] { app.BonusScalenUnit, app.BowHeight, app.NetSize, app.AccuracyMargin, app.ActualPlayerHeight, app.PlayerHeight }, new FloatNear());
         Assert.Equal(60f, panel.Slider_accuracyMargin.GetValue(), 3);
@@ -99,6 +100,7 @@ public class PanelTests
         Assert.Equal(1.75f, app.ActualPlayerHeight);
         Assert.Equal("1,75", menu.Input_height.text);
         menu.EnteredHeight("1,8 m");
+        Assert.Equal(1.765f, app.PlayerHeight, 3);
         SceneRunner.Step();
         Assert.Equal(1.8f, app.ActualPlayerHeight);
         Assert.Equal(1.765f, app.PlayerHeight, 3);
