@@ -21,8 +21,14 @@ public class SeaMine : MonoBehaviour
         myLight = GetComponent<Light>();
         malusMargin = 0.1f;
         mine = transform.GetChild(0).gameObject;
-        // Copied material, so dissolve changes affect only this mine.
-        mat = new Material(mine.GetComponent<Renderer>().material);
+        // The renderer's own copy of its material, so dissolve changes affect only this mine.
+        mat = mine.GetComponent<Renderer>().material;
+    }
+
+    void OnDestroy()
+    {
+        // The copy is not freed with the mine.
+        Destroy(mat);
     }
 
     // Update is called once per frame
