@@ -45,7 +45,7 @@ public class Spawner : MonoBehaviour
     private void Awake()
     {
         //taille shrimps
-        bonusScale = AppManager.Instance.BonusScalenUnit;
+        bonusScale = AppManager.Instance.BonusScaleUnit;
 
         moveToTransition.Add(ChosenMove.vertical, new Transition[] { new Vertical() });
 
@@ -92,7 +92,7 @@ public class Spawner : MonoBehaviour
         vertical = AppManager.Instance.Vertical;
 
         //taille shrimps
-        bonusScale = AppManager.Instance.BonusScalenUnit;
+        bonusScale = AppManager.Instance.BonusScaleUnit;
 
         //vitesse de spawn avec vitesse mouvement
         if (AppManager.Instance.Speed <= 2f)

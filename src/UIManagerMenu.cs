@@ -56,7 +56,7 @@ public class UIManagerMenu : MonoBehaviour
         Slider_speed.SetValue(AppManager.Instance.Speed);
         Slider_malusProbability.SetValue(AppManager.Instance.MalusProbability);
         // Bonus size is shown as a percentage of 0.05, e.g. 0.03 shows as 60.
-        Slider_bonusSize.SetSliderValue(AppManager.Instance.BonusScalenUnit / 0.05f * 100);
+        Slider_bonusSize.SetSliderValue(AppManager.Instance.BonusScaleUnit / 0.05f * 100);
         // Net size is shown as a percentage of 12, e.g. 6 shows as 50.
         Slider_netSize.SetSliderValue(AppManager.Instance.NetSize / 12f * 100);
         Slider_Height.SetValue(AppManager.Instance.ActualPlayerHeight);
@@ -103,7 +103,7 @@ public class UIManagerMenu : MonoBehaviour
         AppManager.Instance.MalusProbability = value;
     }
     public void SetShrimpSize(float value) {
-        AppManager.Instance.BonusScalenUnit = value / 100 * 0.05f;
+        AppManager.Instance.BonusScaleUnit = value / 100 * 0.05f;
     }
     public void SetNetSize(float value) {
         // One slider drives both values, e.g. 50 gives NetSize 6 and AccuracyMargin 0.1, so the

@@ -83,7 +83,7 @@ public class UIManagerScene : MonoBehaviour
         Slider_speed.SetValue(AppManager.Instance.Speed);
         Slider_malusProbability.SetValue(AppManager.Instance.MalusProbability);
         // This slider is fed the bonus size as a percentage of 0.05, e.g. 0.03 shows as 60.
-        Slider_accuracyMargin.SetSliderValue(AppManager.Instance.BonusScalenUnit / 0.05f * 100);
+        Slider_accuracyMargin.SetSliderValue(AppManager.Instance.BonusScaleUnit / 0.05f * 100);
         // Net size is shown as a percentage of 12, e.g. 6 shows as 50.
         Slider_netSize.SetSliderValue(AppManager.Instance.NetSize / 12f * 100);
 
@@ -130,7 +130,7 @@ public class UIManagerScene : MonoBehaviour
     }
     public void SetShrimpSize(float value)
     {
-        AppManager.Instance.BonusScalenUnit = value / 100 * 0.05f;
+        AppManager.Instance.BonusScaleUnit = value / 100 * 0.05f;
     }
     public void SetNetSize(float value)
     {

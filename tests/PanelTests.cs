@@ -45,7 +45,7 @@ public class PanelTests
         menu.SetTimer(false);
         SceneRunner.Step();
         Assert.Equal(new[] { 0.2f, 0.25f, 4f, 30f, 0.03f, 6f, 0.1f, 30f, 30f },
-            new[] { app.DistanceRight, app.BowHeight, app.Speed, app.MalusProbability, app.BonusScalenUnit, app.NetSize, app.AccuracyMargin, app.Duration, app.TimeSetting },
+            new[] { app.DistanceRight, app.BowHeight, app.Speed, app.MalusProbability, app.BonusScaleUnit, app.NetSize, app.AccuracyMargin, app.Duration, app.TimeSetting },
             new FloatNear());
         Assert.Equal(60f, menu.Slider_bonusSize.GetValue(), 3);
         Assert.False(app.Diagonal || menu.Toggle_diagonal[0].isOn);
@@ -81,7 +81,7 @@ public class PanelTests
         panel.EnteredHeight("1.65");
         Assert.Equal(1.615f, app.PlayerHeight, 3);
         SceneRunner.Step();
-        Assert.Equal(new[] { 0.03f, -0.2f, 6f, 0.1f, 1.65f, 1.615f }, new[] { app.BonusScalenUnit, app.BowHeight, app.NetSize, app.AccuracyMargin, app.ActualPlayerHeight, app.PlayerHeight }, new FloatNear());
+        Assert.Equal(new[] { 0.03f, -0.2f, 6f, 0.1f, 1.65f, 1.615f }, new[] { app.BonusScaleUnit, app.BowHeight, app.NetSize, app.AccuracyMargin, app.ActualPlayerHeight, app.PlayerHeight }, new FloatNear());
         Assert.Equal(60f, panel.Slider_accuracyMargin.GetValue(), 3);
         Assert.True(panel.TogglesUI[1].activeSelf);
         Assert.False(app.Vertical || panel.Toggle_vertical[0].isOn);

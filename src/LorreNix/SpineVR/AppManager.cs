@@ -167,7 +167,7 @@ namespace LorreNix.SpineVR
         public float LeftAngle { get => leftAngle; set => leftAngle = value; }
         public float DistanceRight { get => distanceRight; set => distanceRight = value; }
         public float DistanceLeft { get => distanceLeft; set => distanceLeft = value; }
-        public float BonusScalenUnit { get => bonusScaleUnit; set => bonusScaleUnit = value; }
+        public float BonusScaleUnit { get => bonusScaleUnit; set => bonusScaleUnit = value; }
         public float NetSize { get => netSize; set => netSize = value; }
         #endregion
     }
