@@ -34,9 +34,9 @@ public class FishSpawner : MonoBehaviour
         while (true)
         {
             // Needs at least one spawn point; the int Range excludes its upper bound.
-            int rand2 = Random.Range(0, fishGO.Length);
+            int randomIndex = Random.Range(0, fishGO.Length);
             // Each fish lives 20 s and one spawns every 30 s, so at most one exists at a time.
-            Destroy(Instantiate(fish, fishGO[rand2].transform.position, fishGO[rand2].transform.rotation), 20f);
+            Destroy(Instantiate(fish, fishGO[randomIndex].transform.position, fishGO[randomIndex].transform.rotation), 20f);
             yield return new WaitForSeconds(30f);
         }
     }
