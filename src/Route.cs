@@ -21,7 +21,7 @@ public class Route : MonoBehaviour
 
         }
         // Handle lines link each end point to its neighbouring control point.
-        Gizmos.DrawLine(new Vector3(controlPoints[0].position.x, controlPoints[0].position.y, controlPoints[0].position.z), new Vector3(controlPoints[1].position.x, controlPoints[1].position.y, controlPoints[1].position.z));
-        Gizmos.DrawLine(new Vector3(controlPoints[2].position.x, controlPoints[2].position.y, controlPoints[2].position.z), new Vector3(controlPoints[3].position.x, controlPoints[3].position.y, controlPoints[3].position.z));
+        Gizmos.DrawLine(controlPoints[0].position, controlPoints[1].position);
+        Gizmos.DrawLine(controlPoints[2].position, controlPoints[3].position);
     }
 }

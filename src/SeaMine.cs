@@ -49,7 +49,7 @@ public class SeaMine : MonoBehaviour
             AppManager.Instance.Mistakes++;
             AppManager.Instance.PlayExplosion = true;
             // Removes up to two from TotalAll without going below zero: 1 becomes 0, 5 becomes 3.
-            if (!(AppManager.Instance.TotalAll == 0))
+            if (AppManager.Instance.TotalAll != 0)
             {
                 if (AppManager.Instance.TotalAll >= 2)
                 {

@@ -113,7 +113,7 @@ namespace LorreNix.SpineVR
             if (totalBonuses != 0)
             {
                 // For example, 3 earned and 1 failed give 3 / 4 * 100 = 75.
-                scorePercent = (float)earned / (float)totalBonuses * 100f;
+                scorePercent = (float)earned / totalBonuses * 100f;
             }
         }
 
